@@ -46,11 +46,13 @@ public class PutItem : MonoBehaviour {
         offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f));
         isDragging = true;
         IsGlobalDragging = true;
+        GameManager.Instance.SetDraggingState(true); // catches wait until the drop
     }
 
     private void OnMouseUp() {  
         isDragging = false;
         IsGlobalDragging = false;
+        GameManager.Instance.SetDraggingState(false);
 
         // ФГИЏХЭРЯ ЖЇ
         if (IsPlayer) {

@@ -2,12 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class PathTests
+public class PathTests : SceneTest
 {
-    public PathTests() => Engine.Reset();
-
     [Fact]
     public void FindPathGoesAroundAWall()
     {
