@@ -46,6 +46,7 @@ public static class Scenes
         manager.playerPrefab = PlayerPrefab();
         var ghost = new GameObject("Ghost") { tag = "GhostTag" };
         ghost.AddComponent<Ghost>();
+        ghost.AddComponent<CircleCollider2D>();
         manager.ghosts = new[] { ghost };
         manager.gameUIController = new GameObject("HUD").AddComponent<GameUIController>();
         manager.gameUIController.timerText = Text("Timer");

@@ -95,7 +95,7 @@ namespace UnityEngine
             for (int i = 0; i < starting.Count;)
             {
                 var behaviour = starting[i];
-                if (behaviour.destroyed) starting.RemoveAt(i);
+                if (behaviour.destroyed || dying.Contains(behaviour.gameObject)) starting.RemoveAt(i);
                 else if (!behaviour.gameObject.active) i++;
                 else
                 {
