@@ -5,7 +5,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Object = UnityEngine.Object;
 
 Random.InitState(7);
 Engine.BuildScene = Scenes.Build;
@@ -67,6 +66,7 @@ Show($"End screen: {Scenes.Shown("Time Used")} | {Scenes.Shown("Mummies Caught")
 Show("End screen: Quit clicked");
 Object.FindObjectOfType<EndSceneController>().QuitGame();
 Show($"quit: {Application.quitRequested}");
+return Application.quitRequested ? 0 : 1; // the example ends on the game's quit
 
 void Show(string line) => System.Console.WriteLine($"== {line}");
 void ShowHud() => Show($"HUD: {Scenes.Shown("Timer")} | {Scenes.Shown("Mummies Caught")}");

@@ -46,7 +46,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)components[0];
-        public bool activeSelf => active;
 
         internal void Attach(Component component)
         {
