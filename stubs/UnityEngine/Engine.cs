@@ -108,9 +108,9 @@ namespace UnityEngine
 
         static void Send(string method, GameObject target = null, params object[] args)
         {
-            var behaviours = target == null ? Components<MonoBehaviour>() : target.components.OfType<MonoBehaviour>().ToList();
+            var behaviours = target is null ? Components<MonoBehaviour>() : target.components.OfType<MonoBehaviour>().ToList();
             foreach (var behaviour in behaviours)
-                if (behaviour.gameObject.active && !behaviour.destroyed && (behaviour.started || target != null))
+                if (behaviour.gameObject.active && !behaviour.destroyed && (behaviour.started || target is not null))
                     Call(behaviour, method, args);
         }
 
