@@ -29,7 +29,7 @@ public class MummyTests : SceneTest
     public void MummyHeadsForAnotherExitWhenTheNearestIsBlocked()
     {
         Scenes.Sample();
-        Crate(new Vector3(11.5f, 0.5f)); // on the right exit's node
+        Scenes.Wall(new Vector3(11.5f, 0.5f), Vector2.one); // on the right exit's node
         Engine.Step();
 
         Assert.Equal(new Vector3(-11.5f, 0.5f), Drawn(FirstMummy).Last());
@@ -40,7 +40,7 @@ public class MummyTests : SceneTest
     {
         Sample();
         var next = Drawn(FirstMummy)[2];
-        Crate(next);
+        Scenes.Wall(next, Vector2.one);
 
         GridSystem.Api.SetBarrier(next, new Vector2Int(1, 1));
         Engine.Step();

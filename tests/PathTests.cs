@@ -68,7 +68,7 @@ public class PathTests : SceneTest
         int changes = 0;
         grid.OnMapChange += () => changes++;
         var spot = new Vector3(-2.5f, -2.5f);
-        var crate = Crate(spot);
+        var crate = Scenes.Wall(spot, Vector2.one);
         var node = grid.NodeFromWorldPoint(spot);
         Assert.True(node.walkable); // not read again yet
 

@@ -29,15 +29,6 @@ public abstract class SceneTest
         return Hero;
     }
 
-    /// <summary>A unit box on the walls' layer, as a wall or barrel adds.</summary>
-    protected static GameObject Crate(Vector3 position)
-    {
-        var crate = new GameObject("Crate") { layer = Scenes.WallLayer };
-        crate.transform.position = position;
-        crate.AddComponent<BoxCollider2D>();
-        return crate;
-    }
-
     /// <summary>A mummy touching the placed hero from above, clear of the exit's trigger.</summary>
     protected static GameObject SpawnAtHero() => Spawn(Hero.transform.position + new Vector3(0, 0.8f));
 

@@ -77,8 +77,16 @@ public static class Scenes
         var pathfinding = level.AddComponent<AStarPathfinding>(); // before GridSystem, whose Awake looks for it
         var grid = level.AddComponent<GridSystem>();
         (grid.gridWorldSize, grid.nodeRadius, grid.unwalkableMask, pathfinding.grid) = (size, 0.5f, 1 << WallLayer, grid);
-        foreach (var wall in walls) Box("Wall", wall.position, wall.size, false).gameObject.layer = WallLayer;
+        foreach (var wall in walls) Wall(wall.position, wall.size);
         return grid;
+    }
+
+    /// <summary>A box on WallLayer, which the grid reads as blocked once it is built or re-read.</summary>
+    public static GameObject Wall(Vector3 position, Vector2 size)
+    {
+        var wall = Box("Wall", position, size, false).gameObject;
+        wall.layer = WallLayer;
+        return wall;
     }
 
     public static OnExit Exit(Vector3 position, GameManager manager)

@@ -86,12 +86,12 @@ namespace UnityEngine
         {
             var point = Camera.main.ScreenToWorldPoint(mousePosition);
             pressed = Engine.Components<Collider2D>().LastOrDefault(c => c.Overlaps(point, Vector2.zero, 0))?.gameObject;
-            Engine.Mouse("OnMouseDown", pressed);
+            if (pressed) Engine.Send("OnMouseDown", pressed);
         }
 
         public static void ReleaseMouse()
         {
-            Engine.Mouse("OnMouseUp", pressed);
+            if (pressed) Engine.Send("OnMouseUp", pressed);
             pressed = null;
         }
 

@@ -71,7 +71,7 @@ namespace UnityEngine
 
         internal static void LoadScene(string name) => pendingScene = RequestedScene = name;
 
-        internal static IEnumerable<T> Components<T>() where T : Component =>
+        internal static List<T> Components<T>() where T : Component =>
             objects.Where(g => g.active).SelectMany(g => g.components.OfType<T>()).ToList();
 
         internal static void Call(MonoBehaviour behaviour, string method, params object[] args)
@@ -106,7 +106,7 @@ namespace UnityEngine
             }
         }
 
-        static void Send(string method, GameObject target = null, params object[] args)
+        internal static void Send(string method, GameObject target = null, params object[] args)
         {
             var behaviours = target is null ? Components<MonoBehaviour>() : target.components.OfType<MonoBehaviour>().ToList();
             foreach (var behaviour in behaviours)
@@ -116,7 +116,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = Components<Collider2D>().ToList();
+            var colliders = Components<Collider2D>();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -130,11 +130,6 @@ namespace UnityEngine
                 Send("OnTriggerEnter2D", b.gameObject, a);
             }
             touching = now;
-        }
-
-        internal static void Mouse(string method, GameObject target)
-        {
-            if (target) Send(method, target);
         }
 
         internal static GameObject Clone(GameObject original, Vector3 position)
