@@ -5,6 +5,7 @@ using UnityEngine.Events;
 /// Divides a rectangle centred on this transform into square nodes and marks nodes overlapping
 /// unwalkableMask colliders as blocked.
 /// </summary>
+[DefaultExecutionOrder(-1)] // Start builds the grid before the Start of scripts that query it
 public class GridSystem : MonoBehaviour // Represents a grid-based system for navigation or pathfinding.
 {
     public Vector2 gridWorldSize; // The size of the grid in world units.
@@ -143,14 +144,13 @@ public class GridSystem : MonoBehaviour // Represents a grid-based system for na
     }
 
     /// <summary>
-    /// Assumes the grid is centred on the world origin, since the transform position is not
-    /// subtracted as it is in CreateGrid.
+    /// Measured from this transform's position, on which CreateGrid centres the grid.
     /// </summary>
     public Node NodeFromWorldPoint(Vector3 worldPosition) // Converts a world position to the corresponding node in the grid.
     {
         // Normalize the position within the range [0, 1]
-        float percentX = Mathf.Clamp01((worldPosition.x + gridWorldSize.x / 2) / gridWorldSize.x);
-        float percentY = Mathf.Clamp01((worldPosition.y + gridWorldSize.y / 2) / gridWorldSize.y);
+        float percentX = Mathf.Clamp01((worldPosition.x - transform.position.x + gridWorldSize.x / 2) / gridWorldSize.x);
+        float percentY = Mathf.Clamp01((worldPosition.y - transform.position.y + gridWorldSize.y / 2) / gridWorldSize.y);
 
         // Calculate grid indices
         int x = Mathf.RoundToInt((gridSizeX - 1) * percentX);

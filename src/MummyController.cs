@@ -214,9 +214,8 @@ public class MummyController : MonoBehaviour
     }
     private void ResetSpeed()
     {
-        // Restores originalSpeed even if a stop is still active, which starts movement again
-        // early.
-        moveSpeed = originalSpeed; // Restore original speed
+        // A stop still active keeps the speed at zero until ResetMovement.
+        moveSpeed = isStopped ? 0 : originalSpeed; // Restore original speed
         isSlowed = false;
         Debug.Log("Mummy's speed restored!");
     }

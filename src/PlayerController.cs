@@ -136,9 +136,10 @@ public class PlayerController : MonoBehaviour {
         Vector3 camMin = mainCamera.ViewportToWorldPoint(new Vector3(0, 0, mainCamera.transform.position.z)); // 왼쪽 하단
         Vector3 camMax = mainCamera.ViewportToWorldPoint(new Vector3(1, 1, mainCamera.transform.position.z)); // 오른쪽 상단
 
-        // The limit sits 5 world units inside each edge; for a view spanning x from -9 to 9, x may
-        // range from -4 to 4.
-        float buffer = 5f; // 버퍼 범위 추가
+        // The limit sits 5 world units inside each edge, or a quarter of the view's shorter side if
+        // that is less, so half the view stays open; for a view spanning x from -20 to 20 and y
+        // from -10 to 10, x may range from -15 to 15 and y from -5 to 5.
+        float buffer = Mathf.Min(5f, (camMax.x - camMin.x) / 4, (camMax.y - camMin.y) / 4); // 버퍼 범위 추가
         camMin.x += buffer;
         camMin.y += buffer;
         camMax.x -= buffer;

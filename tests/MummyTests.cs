@@ -26,6 +26,15 @@ public class MummyTests : SceneTest
     }
 
     [Fact]
+    public void SceneMummyStartedBeforeTheGridStillPlans()
+    {
+        var mummy = Object.Instantiate(Scenes.MummyPrefab(), new Vector3(8.5f, 2.5f), Quaternion.identity);
+        Sample();
+
+        Assert.Equal(new Vector3(11.5f, 0.5f), Drawn(mummy.GetComponent<MummyController>()).Last());
+    }
+
+    [Fact]
     public void MummyHeadsForAnotherExitWhenTheNearestIsBlocked()
     {
         Scenes.Sample();

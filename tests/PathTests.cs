@@ -52,6 +52,17 @@ public class PathTests : SceneTest
     }
 
     [Fact]
+    public void GridAwayFromTheOriginMapsPointsToItsOwnNodes()
+    {
+        var grid = Scenes.Grid(new Vector2(10, 10), (new Vector3(20.5f, -1), new Vector2(1, 8)));
+        grid.transform.position = new Vector3(20, 0);
+        Engine.Step();
+
+        Assert.False(grid.NodeFromWorldPoint(new Vector3(20.5f, 0.5f)).walkable);
+        Assert.Equal(new Vector3(15.5f, -4.5f), grid.NodeFromWorldPoint(new Vector3(15.5f, -4.5f)).worldPosition);
+    }
+
+    [Fact]
     public void NoPathWhenTheTargetIsBlockedOrUnreachable()
     {
         var grid = Scenes.Grid(new Vector2(10, 10), (new Vector3(0.5f, 0), new Vector2(1, 10)));

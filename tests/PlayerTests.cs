@@ -43,6 +43,11 @@ public class PlayerTests : SceneTest
             Engine.Step();
         }
         Assert.InRange(hero.transform.position.x, 12.7f, 12.9f); // 5 inside the view's edge at 17.78
+
+        Camera.main.orthographicSize = 5; // a view 10 tall keeps a quarter of it on each side
+        Input.SetAxis("Vertical", 1);
+        Engine.Step(60);
+        Assert.InRange(hero.transform.position.y, 2.4f, 2.6f);
         Assert.Equal(0, hero.GetComponent<PlayerController>().GetRemainingBananas());
         Assert.Equal(3, Object.FindObjectsOfType<BananaPeel>().Length);
     }

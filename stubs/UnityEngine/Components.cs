@@ -144,6 +144,13 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
+
+    /// <summary>Lower orders start first; the default is 0.</summary>
+    public class DefaultExecutionOrder : Attribute
+    {
+        public DefaultExecutionOrder(int order) => this.order = order;
+        public int order { get; }
+    }
 }
 
 namespace UnityEngine.SceneManagement

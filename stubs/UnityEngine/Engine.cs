@@ -92,6 +92,9 @@ namespace UnityEngine
 
         static void RunStarts()
         {
+            var ordered = starting.OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
+            starting.Clear();
+            starting.AddRange(ordered);
             for (int i = 0; i < starting.Count;)
             {
                 var behaviour = starting[i];

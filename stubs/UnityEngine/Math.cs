@@ -58,6 +58,7 @@ namespace UnityEngine
         public static int Abs(int value) => Math.Abs(value);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Clamp01(float value) => Clamp(value, 0, 1);
+        public static float Min(params float[] values) => System.Linq.Enumerable.Min(values);
         // Halves go to the even number, as the engine rounds.
         public static int RoundToInt(float f) => (int)Math.Round(f);
     }
