@@ -42,17 +42,7 @@ public class PathTests : SceneTest
     }
 
     [Fact]
-    public void PositionsOffTheGridMapToEdgeNodes()
-    {
-        var grid = Walled();
-
-        var node = grid.NodeFromWorldPoint(new Vector3(50, -50));
-
-        Assert.Equal((9, 0), (node.gridX, node.gridY));
-    }
-
-    [Fact]
-    public void GridAwayFromTheOriginMapsPointsToItsOwnNodes()
+    public void PointsMapFromTheGridsOwnPositionAndOffTheGridToEdgeNodes()
     {
         var grid = Scenes.Grid(new Vector2(10, 10), (new Vector3(20.5f, -1), new Vector2(1, 8)));
         grid.transform.position = new Vector3(20, 0);
@@ -60,6 +50,8 @@ public class PathTests : SceneTest
 
         Assert.False(grid.NodeFromWorldPoint(new Vector3(20.5f, 0.5f)).walkable);
         Assert.Equal(new Vector3(15.5f, -4.5f), grid.NodeFromWorldPoint(new Vector3(15.5f, -4.5f)).worldPosition);
+        var node = grid.NodeFromWorldPoint(new Vector3(50, -50));
+        Assert.Equal((9, 0), (node.gridX, node.gridY));
     }
 
     [Fact]
