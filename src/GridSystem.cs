@@ -139,7 +139,7 @@ public class GridSystem : MonoBehaviour // Represents a grid-based system for na
     {
         foreach (var mummy in FindObjectsOfType<MummyController>())
         {
-            mummy.NewFindPathToExit();
+            mummy.FindPathToExit();
         }
     }
 

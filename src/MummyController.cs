@@ -46,10 +46,10 @@ public class MummyController : MonoBehaviour
         originalSpeed = moveSpeed;
 
         // Subscribe to map change events
-        GridSystem.Api.OnMapChange += NewFindPathToExit;
+        GridSystem.Api.OnMapChange += FindPathToExit;
 
         // Initial pathfinding
-        NewFindPathToExit();
+        FindPathToExit();
     }
 
     private void OnDestroy()
@@ -57,7 +57,7 @@ public class MummyController : MonoBehaviour
         // Unsubscribe from events to avoid memory leaks
         if (GridSystem.Api != null)
         {
-            GridSystem.Api.OnMapChange -= NewFindPathToExit;
+            GridSystem.Api.OnMapChange -= FindPathToExit;
         }
     }
 
@@ -68,7 +68,7 @@ public class MummyController : MonoBehaviour
     {
         if (GridSystem.Api != null)
         {
-            GridSystem.Api.OnMapChange += NewFindPathToExit;
+            GridSystem.Api.OnMapChange += FindPathToExit;
         }
     }
 
@@ -76,7 +76,7 @@ public class MummyController : MonoBehaviour
     {
         if (GridSystem.Api != null)
         {
-            GridSystem.Api.OnMapChange -= NewFindPathToExit;
+            GridSystem.Api.OnMapChange -= FindPathToExit;
         }
     }
 
@@ -109,11 +109,11 @@ public class MummyController : MonoBehaviour
     private void FixedUpdate()
     {
         // Follow the calculated path
-        NewFollowPath();
+        FollowPath();
     }
 
 
-    public void NewFindPathToExit()  // Finds the path to the nearest reachable exit.
+    public void FindPathToExit()  // Finds the path to the nearest reachable exit.
     {
         // Also fires through OnMapChange after destruction if a subscription remains; the Unity
         // null check stops that.
@@ -163,14 +163,14 @@ public class MummyController : MonoBehaviour
 
         Debug.LogWarning($"No valid path found for {gameObject.name}. It will remain stationary.");
     }
-    private void NewFollowPath()
+    private void FollowPath()
     {
         if (path == null || path.Count == 0)
         {
             // An empty path makes it search again every physics step, which is costly when no exit
             // can be reached.
             rb.velocity = Vector2.zero; // Stop if no path
-            NewFindPathToExit(); // Try finding a new path if none exists
+            FindPathToExit(); // Try finding a new path if none exists
             return;
         }
 
@@ -204,7 +204,7 @@ public class MummyController : MonoBehaviour
         if (isStopped) return; // Prevent stacking stops
         isStopped = true;
 
-        // Until ResetMovement, NewFollowPath multiplies by zero, so the mummy stays put.
+        // Until ResetMovement, FollowPath multiplies by zero, so the mummy stays put.
         moveSpeed = 0; // Stop movement
         rb.velocity = Vector2.zero; // Stop Rigidbody movement
         Debug.Log($"Mummy stopped for {duration} seconds!");
