@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -163,9 +164,9 @@ public class GridSystem : MonoBehaviour // Represents a grid-based system for na
         return node;
     }
 
-    public System.Collections.Generic.List<Node> GetNeighbours(Node node) // Retrieves the neighboring nodes of the specified node in the grid.
+    public List<Node> GetNeighbours(Node node) // Retrieves the neighboring nodes of the specified node in the grid.
     {
-        System.Collections.Generic.List<Node> neighbours = new System.Collections.Generic.List<Node>();
+        List<Node> neighbours = new List<Node>();
 
         for (int x = -1; x <= 1; x++)
         {

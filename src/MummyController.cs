@@ -125,7 +125,7 @@ public class MummyController : MonoBehaviour
         path?.Clear(); // Clear the current path
 
         // Get all exits.
-        var exits = new System.Collections.Generic.List<GameObject>(GameObject.FindGameObjectsWithTag("Exit"));
+        var exits = new List<GameObject>(GameObject.FindGameObjectsWithTag("Exit"));
 
         if (exits.Count == 0)
         {

@@ -118,8 +118,7 @@ public class PlayerController : MonoBehaviour {
             rb.velocity = movement.normalized * moveSpeed;
 
             // 카메라 범위 제한
-            Vector3 clampedPosition = ClampPositionToCameraBounds(transform.position);
-            transform.position = clampedPosition;
+            transform.position = ClampPositionToCameraBounds(transform.position);
         } else if (rb != null) {
             // 배치되지 않았으면 이동 중지
             rb.velocity = Vector2.zero;

@@ -111,8 +111,7 @@ public class PutItem : MonoBehaviour {
     void Update() {
         if (isDragging) {
             var mousePos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10f);
-            var objPos = Camera.main.ScreenToWorldPoint(mousePos) + offset;
-            transform.position = objPos;
+            transform.position = Camera.main.ScreenToWorldPoint(mousePos) + offset;
         }
     }
 }
