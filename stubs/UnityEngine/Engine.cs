@@ -143,7 +143,7 @@ namespace UnityEngine
             {
                 var clone = (Component)Activator.CreateInstance(component.GetType());
                 // Serialized fields are copied: public ones and those marked SerializeField.
-                for (var type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Component); type = type.BaseType)
+                for (var type = component.GetType(); type != typeof(Component); type = type.BaseType)
                     foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (field.IsPublic || field.IsDefined(typeof(SerializeField)))
                             field.SetValue(clone, field.GetValue(component));
